@@ -1,4 +1,4 @@
-// Does the engine's part: builds the scene, calls Awake and OnDrawGizmos, prints the result.
+// The engine's part: builds the scene, calls Awake and OnDrawGizmos.
 // Usage: rows columns cellWidth cellHeight [x y]...
 using System;
 using UnityEngine;

@@ -32,10 +32,7 @@ namespace UnityEngine
         public override string ToString() => $"RGB({r}, {g}, {b})";
     }
 
-    public class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header) { }
-    }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
     public static class Debug
     {
@@ -83,7 +80,6 @@ namespace UnityEngine
             return component;
         }
 
-        // Calls the named method, private ones too, on each component, as the engine calls Awake.
         public void SendMessage(string methodName)
         {
             foreach (Component component in components)
