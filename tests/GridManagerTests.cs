@@ -4,10 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One class: the tests share the stand-in's scene and standard output.
 public class GridManagerTests
 {
-    // 2 rows, 3 columns of 2 by 1 cells, as a scene sets them before Awake.
     static GridManager Grid()
     {
         GridManager grid = new GameObject("Grid").AddComponent<GridManager>();
@@ -73,5 +71,18 @@ public class GridManagerTests
         Assert.Equal((1f, 2f), (tile.x, tile.y));
         GridPoint point = grid.GetGridPosition(new Vector3(-1, -2, 0));
         Assert.Equal((2, 3), (point.x, point.y));
+    }
+
+    [Fact]
+    public void SetTileStatusMarksOneTile()
+    {
+        GridManager grid = Grid();
+        grid.gameObject.SendMessage("Awake");
+        Assert.DoesNotContain(true, grid.tileStatus.Cast<bool>());
+        grid.SetTileStatus(2, 1, true);
+        Assert.True(grid.tileStatus[2, 1]);
+        Assert.Single(grid.tileStatus.Cast<bool>(), true);
+        grid.SetTileStatus(2, 1, false);
+        Assert.DoesNotContain(true, grid.tileStatus.Cast<bool>());
     }
 }

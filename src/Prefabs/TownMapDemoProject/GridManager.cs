@@ -34,6 +34,7 @@ public class GridManager : MonoBehaviour
     public float gridCellHeight; // Height of each cell in the grid
 
     public TextMesh CellNoText;
+    public bool[,] tileStatus; // Occupied tiles, indexed [x, y]
 
     private static GridManager gm_Instance = null;
     public float HX;
@@ -69,6 +70,8 @@ public class GridManager : MonoBehaviour
 
     private void CreateNodeGrid()
     {
+        tileStatus = new bool[numOfColumns, numOfRows];
+
         if (showLabels)
         {
             GameObject DebugObject = new GameObject("Debug");
@@ -90,7 +93,7 @@ public class GridManager : MonoBehaviour
 
     public void SetTileStatus(int x, int y, bool isOcupied)
     {
-
+        tileStatus[x, y] = isOcupied;
     }
 
     public GridPoint GetGridPosition(Vector3 pos)
