@@ -91,9 +91,9 @@ public class GridManager : MonoBehaviour
         }
     }
 
-    public void SetTileStatus(int x, int y, bool isOcupied)
+    public void SetTileStatus(int x, int y, bool isOccupied)
     {
-        tileStatus[x, y] = isOcupied;
+        tileStatus[x, y] = isOccupied;
     }
 
     public GridPoint GetGridPosition(Vector3 pos)
