@@ -80,10 +80,9 @@ public class GridManager : MonoBehaviour
             {
                 for (int y = 0; y < numOfRows; y++)
                 {
-                    Vector3 pos = map_to_screen(y, x);
                     GameObject CellObject = Instantiate(CellNoText.gameObject);
                     CellObject.GetComponent<TextMesh>().text = x + " X " + y;
-                    CellObject.transform.position = pos;
+                    CellObject.transform.position = map_to_screen(y, x);
                     CellObject.transform.SetParent(DebugObject.transform);
                     SetTileStatus(x, y, false);
                 }
