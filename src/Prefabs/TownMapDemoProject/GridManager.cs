@@ -16,7 +16,7 @@ public struct GridPoint
         x = _x;
         y = _y;
     }
-};
+}
 
 public class GridManager : MonoBehaviour
 {
