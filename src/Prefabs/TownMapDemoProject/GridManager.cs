@@ -26,7 +26,7 @@ public class GridManager : MonoBehaviour
     public bool showLabels = true; // Show the labels above points
 
     [Header("Grid Dimensions")]
-    public int numOfRows;  // Number of items fir the horizontal row in the grid
+    public int numOfRows;  // Number of items for the horizontal row in the grid
     public int numOfColumns;    // Number of items for the vertical column in the grid
 
     [Header("Each Grid Cell Dimensions")]
